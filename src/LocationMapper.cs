@@ -28,11 +28,11 @@ public static class LocationMapper
         var statementsInFunction = diContainer.CodeLocations.Where(x => x.Scope.Id == function.Id.Id).ToList();
 
         // Starts at 1 because each hit reports the previous statement, whose range contains the
-        // address. An address at or past the last statement's start, or below the first, finds
-        // nothing.
-        for (int statementIndex = 1; statementIndex < statementsInFunction.Count; statementIndex++)
+        // address. An address at or past the last statement's start maps to the last statement,
+        // one below the first statement's start to the first; no statements find nothing.
+        for (int statementIndex = 1; statementIndex <= statementsInFunction.Count; statementIndex++)
         {
-            if(statementsInFunction[statementIndex].Sac > parsedCAddress)
+            if(statementIndex == statementsInFunction.Count || statementsInFunction[statementIndex].Sac > parsedCAddress)
             {
                 DICodeLocation foundStatement = statementsInFunction[statementIndex - 1];
 

@@ -18,7 +18,7 @@ public class DiagnosticsTests
     }
 
     static readonly DIContainer Container = new(
-        [new(new(1), new(BlockType.Fc, 3)), new(new(2), new(BlockType.Ob, 3))],
+        [new(new(1), new(BlockType.Fc, 3)), new(new(2), new(BlockType.Ob, 3)), new(new(3), new(BlockType.Ob, 4))],
         [
             new(new(1), 0x0, new(new(10), 4)),
             new(new(1), 0x10, new(new(10), 5)),
@@ -30,7 +30,9 @@ public class DiagnosticsTests
 
     [Theory]
     [InlineData("Area length error in FC 3, Caddr=16#14", true, "Main.st", 5)]
+    [InlineData("Area length error in FC 3, Caddr=16#24", true, "Main.st", 7)]
     [InlineData("Area length error in FC 4, Caddr=16#14", false, "File not found.", 0)]
+    [InlineData("Area length error in OB 4, Caddr=16#14", false, "Location not found.", 0)]
     public void MapsParsedLocationToSourceLine(string text, bool expected, string file, int line)
     {
         DiagnosticBufferParser.TryParseCodeLocation(text, out var location);
