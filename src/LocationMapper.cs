@@ -29,7 +29,7 @@ public static class LocationMapper
 
         // Starts at 1 because each hit reports the previous statement, whose range contains the
         // address. An address at or past the last statement's start maps to the last statement,
-        // one below the first statement's start to the first; no statements find nothing.
+        // an address below the first statement's start to the first; no statements find nothing.
         for (int statementIndex = 1; statementIndex <= statementsInFunction.Count; statementIndex++)
         {
             if(statementIndex == statementsInFunction.Count || statementsInFunction[statementIndex].Sac > parsedCAddress)
